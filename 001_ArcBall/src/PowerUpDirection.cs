@@ -1,0 +1,8 @@
+public enum PowerUpDirection
+{
+	/// <summary>
+	/// Two-value direction enum for power-ups.
+	/// </summary>
+	Up,
+	Down
+}

@@ -1,0 +1,42 @@
+/// <summary>
+/// The numbers may be stored or serialised, so keep the existing values when adding entries. Add
+/// new ones at the end.
+/// </summary>
+public enum EaseType{
+	Linear = 0,
+	Clerp = 1,
+	Spring = 2,
+	EaseOutQuadOpt = 3,
+	EaseInQuadOpt = 4,
+	EaseInOutQuadOpt = 5,
+	EaseInQuad = 6,
+	EaseOutQuad = 7,
+	EaseInOutQuad = 8,
+	EaseInCubic = 9,
+	EaseOutCubic = 10,
+	EaseInOutCubic = 11,
+	EaseInQuart = 12,
+	EaseOutQuart = 13,
+	EaseInOutQuart = 14,
+	EaseInQuint = 15,
+	EaseOutQuint = 16,
+	EaseInOutQuint = 17,
+	EaseInSine = 18,
+	EaseOutSine = 19,
+	EaseInOutSine = 20,
+	EaseInExpo = 21,
+	EaseOutExpo = 22,
+	EaseInOutExpo = 23,
+	EaseInCirc = 24,
+	EaseOutCirc = 25,
+	EaseInOutCirc = 26,
+	EaseInBounce = 27,
+	EaseOutBounce = 28,
+	EaseInOutBounce = 29,
+	EaseInBack = 30,
+	EaseOutBack = 31,
+	EaseInOutBack = 32,
+	EaseInElastic = 33,
+    EaseOutElastic = 34,
+    EaseInOutElastic = 35
+}
