@@ -102,7 +102,7 @@ public class GameplayController : AppDelegate {
 				popup.Present(PopupType.GameOver);
 			}
 		}
-		else if(_g.choosedGameMode == GameMode.ShareScreen) {
+		else if(_g.choosedGameMode == GameMode.ShareTheScreen) {
 			popup.Present(PopupType.TheEnd);
 			
 		}
@@ -250,7 +250,7 @@ public class GameplayController : AppDelegate {
 			Dragging dragging = go.GetComponent<Dragging>();
 			dragging.enabled = false;
 		}
-		else if(_g.choosedGameMode == GameMode.ShareScreen) {
+		else if(_g.choosedGameMode == GameMode.ShareTheScreen) {
 			gameplayView = new ShareScreenView();
 			ShareScreenController shareScreenController = new ShareScreenController((ShareScreenView)gameplayView, this, upperPaddle, wallLeft, wallRight, tapDetection);
 			idelegate = shareScreenController;

@@ -38,5 +38,9 @@ public enum EaseType{
 	EaseInOutBack = 32,
 	EaseInElastic = 33,
     EaseOutElastic = 34,
-    EaseInOutElastic = 35
+    EaseInOutElastic = 35,
+	easeOutCirc = EaseOutCirc,
+	linear = Linear,
+	EaseIn = EaseInQuad,
+	decellerate = EaseOutQuad
 }

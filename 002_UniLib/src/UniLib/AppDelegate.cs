@@ -40,6 +40,6 @@ namespace UniLib
 	}
 
 	public enum BuildType{
-		Release, Debug
+		Release, Debug, Versions, Unity
 	}
 }

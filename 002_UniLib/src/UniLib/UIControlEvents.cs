@@ -37,5 +37,6 @@ namespace UniLib
 		ApplicationReserved			= 	16,        //  // range available for application use
 		SystemReserved				=	17,        //  // range reserved for internal framework use
 		AllEvents					=	18,        //  // for any event
+		click						=	TouchUpInside,
 	};
 }

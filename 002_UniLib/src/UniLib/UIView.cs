@@ -52,7 +52,7 @@ namespace UniLib
 			Create();
 		}
 
-		public AnimationDetails PropertyAnimation(float duration, IntRect newViewFrame, EaseType easeType, System.Action OnCompletitionEventHandler)
+		public AnimationDetails PropertyAnimation(float duration, IntRect newViewFrame, EaseType easeType, System.Action OnCompletitionEventHandler = null)
 		{
 			// Replaces the stored animation, so Destroy stops only the most recent one.
 			animationDetails = new AnimationDetails();
@@ -79,7 +79,7 @@ namespace UniLib
 			return animationDetails;
 		}
 
-		public AnimationDetails PropertyAnimation(float duration, Color32 color, EaseType easeType, System.Action OnCompletitionEventHandler)
+		public AnimationDetails PropertyAnimation(float duration, Color32 color, EaseType easeType, System.Action OnCompletitionEventHandler = null)
 		{
 			animationDetails = new AnimationDetails();
 

@@ -8,7 +8,7 @@ namespace n.Test.Writers
 	/// </summary>
 	public class nSimpleTestPrinter : nTestWriter {
 		
-		string output;
+		internal string output;
 		
 		public void Write(string path, nTestSuite suite) {
 			// Reset so that a repeated Write does not carry the previous report.

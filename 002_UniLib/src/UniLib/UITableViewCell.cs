@@ -1,0 +1,12 @@
+namespace UniLib
+{
+	public class UITableViewCell
+	{
+		public UIView view;
+
+		public UITableViewCell()
+		{
+			view = new UIView("Cell");
+		}
+	}
+}
