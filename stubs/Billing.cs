@@ -16,7 +16,11 @@ namespace Billing
 			completion(paid);
 		}
 
-		/// <summary>Only for tests: later purchases of the product answer paid.</summary>
-		public static void MarkPaidForTest(string productId) { paidInTest.Add(productId); }
+		/// <summary>Only for tests: later purchases of the product answer paid, or unpaid again.</summary>
+		public static void SetPaidForTest(string productId, bool paid)
+		{
+			if (paid) paidInTest.Add(productId);
+			else paidInTest.Remove(productId);
+		}
 	}
 }

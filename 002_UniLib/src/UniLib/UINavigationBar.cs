@@ -6,13 +6,18 @@ namespace UniLib
 public class UINavigationBar {
 
 	public UIText text;
+	private UIView bar;
+
+	public UINavigationBar() {
+		bar = CreateBar();
+	}
 	
 	public void Hide() {
-	
+		bar.Hide();
 	}
 	
 	public void Show() {
-	
+		bar.Show();
 	}
 	private UIView CreateBar()
 	{
@@ -44,7 +49,8 @@ public class UINavigationBar {
 	}
 
 	public void AddLeftButton(UINavigationButton navigationButton) {
-	
+		bar.AddSubView(navigationButton);
+		navigationButton.LocalPositionInPixels = new IntVector2(0, (bar.SizeInPixels.y - navigationButton.SizeInPixels.y) / 2);
 	}
 }
 }

@@ -95,6 +95,13 @@ namespace UniLib
 
 			scroll.Update(mouse.y, Time.deltaTime);
 			optimizer.UpdateVisibleViewsPosition(scroll.GetPosition());
+			for (int i = 0; i < optimizer.used.Count; i++)
+			{
+				if (IntRect.Intersection(optimizer.used[i].view.Frame(), view.VisibleFrame()) != null)
+					optimizer.used[i].view.Show();
+				else
+					optimizer.used[i].view.Hide();
+			}
 		}
 
 		private void SelectRowAt(IntVector2 point)
