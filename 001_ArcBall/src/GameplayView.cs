@@ -45,11 +45,11 @@ public class GameplayView {
 
 		int pauseButtonSize = (int)(16 * Layout.normalMultiplier);
 		// The pause button sits left of the border, centred vertically; it fires on release inside
-		// or outside it.
+		// it.
 		pause = new UIArcIconButton(new IntRect(border.PositionInPixels.x - pauseButtonSize, border.PositionInPixels.y + border.SizeInPixels.y / 2 - pauseButtonSize / 2, pauseButtonSize, pauseButtonSize), "ButtonPause");
 		pause.AddTarget(() => {
 			OnPauseButtonPressed();
-		}, UIControlEvents.TouchUpInside | UIControlEvents.TouchUpOutside);
+		}, UIControlEvents.TouchUpInside);
 	}
 
 	public virtual void Update() {
