@@ -12,7 +12,7 @@ public class HighscoresWebsite
 
     private string getHighscoreUrl;
     private string postHighscoreUrl;
-    private string host = "http://highscores.example";
+    private string host = Environment.GetEnvironmentVariable("ARCBALL_HIGHSCORES_HOST") ?? "http://highscores.example";
 
     public HighscoresWebsite()
     {
@@ -21,9 +21,11 @@ public class HighscoresWebsite
     }
 
     public void GetScores() {
+        UniLib.Main.behaviour.StartCoroutine(GetScoreCoroutine());
     }
 
     public void PostScore(string name, int score) {
+        UniLib.Main.behaviour.StartCoroutine(PostScoreCoroutine(name, score));
     }
 
 

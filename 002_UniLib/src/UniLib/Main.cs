@@ -14,11 +14,14 @@ namespace UniLib
 		public static IntRect screenRect;
 		public static System.Type[] testTypes = { typeof(UIView_Test), typeof(LineWraper_Test) };
 
-		private MonoBehaviour behaviour;
+		/// <summary>
+		/// The behaviour Main was last made with; coroutines can run on it.
+		/// </summary>
+		public static MonoBehaviour behaviour;
 
 		public Main(MonoBehaviour behaviour)
 		{
-			this.behaviour = behaviour;
+			Main.behaviour = behaviour;
 		}
 
 		public void Init(Camera camera, BuildType buildType)
