@@ -256,8 +256,9 @@ public class GameplayController : AppDelegate {
 			idelegate = shareScreenController;
 		}
 		else if(_g.choosedGameMode == GameMode.MultiplayerViaInternet) {
-			// Network mode hides the local paddles and spawns networked ones instead; gameplayView
-			// stays null here, so the following subscription needs a view assigned first.
+			// Network mode hides the local paddles and spawns networked ones instead, on the plain
+			// gameplay view.
+			gameplayView = new GameplayView();
 			idelegate = new MultiplayerController();
 
 			upperPaddle.SetActive(false);

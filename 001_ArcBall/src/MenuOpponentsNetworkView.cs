@@ -1,5 +1,7 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
+using UniLib;
 
 public class MenuOpponentsNetworkView
 {
@@ -8,21 +10,53 @@ public class MenuOpponentsNetworkView
 	public Action<HostData> OnRoomSelectedEvent;
 
 	String serverName = "Server Name";
+	GameObject view;
+	List<UIArcButton> hostList = new List<UIArcButton>();
 
 	public MenuOpponentsNetworkView(GameObject view)
 	{
+		this.view = view;
+		AddButton("CREATE", 0, OnButtonCreatePressed);
+		AddButton("REFRESH", 1, OnButtonRefreshPressed);
 	}
 
 	public void SetActiveRecursively(bool value)
 	{
+		DeactiveRendererAndCollider(view, value);
 	}
 
+	/// <summary>
+	/// One button a room, below CREATE and REFRESH, in place of the rooms shown before.
+	/// </summary>
 	public void ShowHostList(HostData[] hostData)
 	{
+		DestroyHostList();
+		for (int i = 0; i < hostData.Length; i++)
+		{
+			HostData host = hostData[i];
+			hostList.Add(AddButton(host.gameName, 2 + i, () => OnRoomSelected(host)));
+		}
 	}
 
 	public void DestroyHostList()
 	{
+		foreach (var button in hostList)
+			button.Destroy();
+		hostList.Clear();
+	}
+
+	/// <summary>
+	/// A button on the lobby's object, so that it is shown and hidden with it.
+	/// </summary>
+	UIArcButton AddButton(string text, int row, Action action)
+	{
+		var button = new UIArcButton(new IntRect(Layout.gameRect.x, Layout.gameRect.y + row * (Layout.elementSize + Layout.smallMargin), Layout.largeElementWidth, Layout.elementSize), "ButtonWide");
+		button.SetText(text);
+		button.Z = _g.zPopup;
+		button.AddTarget(action, UIControlEvents.click);
+		button.GetGameObject().transform.parent = view.transform;
+		button.label.GetGameObject().transform.parent = view.transform;
+		return button;
 	}
 
 	//The renderer has to be deactivated so we don't see an object on the screen

@@ -4,7 +4,7 @@ using UniLib;
 /// An icon button with a centred label.
 /// </summary>
 public class UIArcButton : UIArcIconButton {
-	UIMonoLabel label;
+	public UIMonoLabel label;
 
 	public UIArcButton(IntRect rect, string name) : base(rect, name) {
 		label = UIMonoLabel.CreateDefaultFont();
