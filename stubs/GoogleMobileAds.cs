@@ -8,7 +8,6 @@ namespace GoogleMobileAds.Api
 
 	public class AdSize
 	{
-		public static readonly AdSize Banner = new AdSize();
 		public static readonly AdSize SmartBanner = new AdSize();
 	}
 

@@ -37,15 +37,13 @@ namespace UnityEngine
 	{
 		internal int id;
 		internal NetworkPlayer(int id) { this.id = id; }
-		public override string ToString() { return id.ToString(); }
 	}
 
 	public class HostData
 	{
-		public string gameType, gameName, comment = "";
+		public string gameType, gameName;
 		public string[] ip;
-		public int port, connectedPlayers, playerLimit;
-		public bool useNat;
+		public int port;
 	}
 
 	public static class Network
@@ -132,7 +130,7 @@ namespace UnityEngine
 				EngineHost.Broadcast("OnMasterServerEvent", MasterServerEvent.RegistrationFailedNoServer);
 				return;
 			}
-			hosts.Add(new HostData { gameType = gameTypeName, gameName = gameName, ip = new[] { "127.0.0.1" }, port = Network.listenPort, playerLimit = 2 });
+			hosts.Add(new HostData { gameType = gameTypeName, gameName = gameName, ip = new[] { "127.0.0.1" }, port = Network.listenPort });
 			EngineHost.Broadcast("OnMasterServerEvent", MasterServerEvent.RegistrationSucceeded);
 		}
 

@@ -81,11 +81,11 @@ static class Game
 /// </summary>
 static class Library
 {
-	public static void Init()
+	public static void Init(UniLib.BuildType buildType = UniLib.BuildType.Release)
 	{
 		EngineHost.Reset();
 		var camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 		var behaviour = new GameObject("App").AddComponent<MonoBehaviour>();
-		new UniLib.Main(behaviour).Init(camera, UniLib.BuildType.Release);
+		new UniLib.Main(behaviour).Init(camera, buildType);
 	}
 }

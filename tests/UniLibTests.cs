@@ -148,15 +148,15 @@ public class UniLibTests
 		Main.testTypes = new[] { typeof(FailingTest) };
 		try
 		{
-			UnitTestFramework.UnitTest.RunTestsAndOutputToConsole();
+			Library.Init(BuildType.Debug);
+			Assert.Contains("- Total: 1 tests failed", log.ToString());
+			Assert.Contains("fail - FailingTest::Test_Fails", log.ToString());
 			UnitTestFramework.UnitTest.RunTests();
 		}
 		finally
 		{
 			Main.testTypes = types;
 		}
-		Assert.Contains("- Total: 1 tests failed", log.ToString());
-		Assert.Contains("fail - FailingTest::Test_Fails", log.ToString());
 		Assert.Contains("about to fail", File.ReadAllText(Path.Combine(Application.dataPath, "TestResults.txt")));
 	}
 

@@ -63,11 +63,6 @@ namespace UnityEngine
 			return original is GameObject ? (Object)copy : copy.GetComponent(original.GetType());
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			var go = (original as GameObject) ?? (original as Component).gameObject;
-			return (T)Instantiate(original, go.transform.position, go.transform.rotation);
-		}
 	}
 
 	public class GameObject : Object
@@ -87,8 +82,6 @@ namespace UnityEngine
 			components.Add(transform);
 			EngineHost.objects.Add(this);
 		}
-
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeInHierarchy
 		{
@@ -218,8 +211,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		static Vector3 Divide(Vector3 a, Vector3 b)
@@ -301,20 +292,11 @@ namespace UnityEngine
 			return coroutine;
 		}
 
-		public void StopAllCoroutines()
-		{
-			foreach (var c in EngineHost.coroutines)
-				if (c.owner == this)
-					c.done = true;
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			EngineHost.invokes.Add(new KeyValuePair<MonoBehaviour, KeyValuePair<string, float>>(this,
 				new KeyValuePair<string, float>(methodName, Time.time + time)));
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 
 		internal bool Receives { get { return !destroyed && enabled && gameObject.activeInHierarchy; } }
 

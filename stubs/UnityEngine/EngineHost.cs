@@ -79,7 +79,6 @@ namespace UnityEngine
 		{
 			float dt = Time.deltaTime;
 			Time.time += dt;
-			Time.frameCount++;
 
 			foreach (var b in Behaviours())
 			{

@@ -116,7 +116,6 @@ namespace UnityEngine
 		public Texture GetTexture(string property) { Texture t; return textures.TryGetValue(property, out t) ? t : null; }
 		public bool HasProperty(string property) { return textures.ContainsKey(property) || vectors.ContainsKey(property); }
 		public void SetVector(string property, Vector4 value) { vectors[property] = value; }
-		public Vector4 GetVector(string property) { Vector4 v; vectors.TryGetValue(property, out v); return v; }
 		public void SetTextureOffset(string property, Vector2 offset) { offsets[property] = offset; }
 		public Vector2 GetTextureOffset(string property) { Vector2 v; offsets.TryGetValue(property, out v); return v; }
 	}
@@ -146,8 +145,6 @@ namespace UnityEngine
 			this.height = height;
 			pixels = new Color32[width * height];
 		}
-
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
 		public TextureFormat format { get { return TextureFormat.RGBA32; } }
 

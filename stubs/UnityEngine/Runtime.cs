@@ -28,13 +28,11 @@ namespace UnityEngine
 		public static float deltaTime { get { return 1f / 60f; } }
 		public static float fixedDeltaTime { get { return 1f / 60f; } }
 		public static float realtimeSinceStartup { get { return time; } }
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Screen
@@ -42,16 +40,12 @@ namespace UnityEngine
 		public static int width { get; internal set; } = 640;
 		public static int height { get; internal set; } = 960;
 		public static float dpi { get { return 326; } }
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		public static int sleepTimeout;
 	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
 		public Vector2 position { get; internal set; }
-		public int fingerId { get; internal set; }
-		public TouchPhase phase { get; internal set; }
 	}
 
 	/// <summary>Mouse button 0 and "Fire1" are the host's pointer; a held mouse is also one touch.</summary>
@@ -74,7 +68,7 @@ namespace UnityEngine
 			{
 				if (!held)
 					return new Touch[0];
-				return new[] { new Touch { position = mousePosition, phase = wasHeld ? TouchPhase.Moved : TouchPhase.Began } };
+				return new[] { new Touch { position = mousePosition } };
 			}
 		}
 	}
