@@ -41,15 +41,21 @@ namespace UnityEngine
 		/// <summary>Forgets every object, coroutine and scene, and reads PlayerPrefs again: a new start of the player.</summary>
 		public static void Reset()
 		{
+			DestroyAll();
+			scenes.Clear();
+			pendingScene = null;
+			Input.held = Input.wasHeld = false;
+			PlayerPrefs.Reload();
+		}
+
+		/// <summary>Destroys every object, with what is still waiting to run on them.</summary>
+		static void DestroyAll()
+		{
 			foreach (var go in objects.ToArray())
 				go.DestroyTree();
 			destroyQueue.Clear();
 			coroutines.Clear();
 			invokes.Clear();
-			scenes.Clear();
-			pendingScene = null;
-			Input.held = Input.wasHeld = false;
-			PlayerPrefs.Reload();
 		}
 
 		internal static void Awake(MonoBehaviour b)
@@ -142,11 +148,7 @@ namespace UnityEngine
 		{
 			var scene = scenes.First(s => s.Key == pendingScene);
 			pendingScene = null;
-			foreach (var go in objects.ToArray())
-				go.DestroyTree();
-			destroyQueue.Clear();
-			coroutines.Clear();
-			invokes.Clear();
+			DestroyAll();
 			Application.loadedLevelName = scene.Key;
 			Build(scene.Value);
 			if (pendingOperation != null)
