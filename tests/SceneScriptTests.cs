@@ -212,6 +212,7 @@ public class SceneScriptTests
 			EngineHost.RegisterScene("SinglePlayer", () => new GameObject("Match"));
 			var room = new HostData { gameType = _g.gameTypeName, gameName = "Room" };
 			Network.Connect(room);
+			MasterServer.RegisterHost(_g.gameTypeName, "Room");
 			Network.InitializeServer(1, 23466, false);
 			MasterServer.RegisterHost(_g.gameTypeName, "Room");
 			MasterServer.RequestHostList(_g.gameTypeName);

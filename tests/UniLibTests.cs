@@ -17,6 +17,10 @@ public class UniLibTests
 		var child = new UIView(new IntRect(0, 0, 10, 10), "Child");
 		parent.AddSubView(child);
 		child.LocalPositionInPixels = new IntVector2(5, 6);
+		var moved = new UIView(new IntRect(0, 0, 10, 10), "Moved");
+		parent.AddSubView(moved);
+		var other = new UIView(new IntRect(0, 0, 10, 10), "Other");
+		other.AddSubView(moved);
 		Assert.Equal(new IntVector2(15, 26), child.PositionInPixels);
 		Assert.Equal(parent.Z - 0.02f, child.Z);
 
@@ -25,10 +29,12 @@ public class UniLibTests
 		Assert.Equal(new IntVector2(105, 206), child.PositionInPixels);
 		Assert.Equal(-1.02f, child.Z, 4);
 		Assert.Equal(new Vector3(105 - 320, 480 - 206, child.Z), child.GetGameObject().transform.position);
+		Assert.Equal(other.Z - 0.02f, moved.Z, 4);
 
 		parent.Destroy();
 		EngineHost.Frame();
 		Assert.True(child.GetGameObject() == null);
+		Assert.False(moved.GetGameObject() == null);
 	}
 
 	[Fact]
@@ -38,8 +44,11 @@ public class UniLibTests
 		var view = new UIView(new IntRect(0, 0, 10, 10), "View");
 		bool firstDone = false, secondDone = false;
 		view.PropertyAnimation(1f, new IntRect(100, 0, 10, 10), EaseType.linear, () => firstDone = true);
+		var fresh = new UIView(new IntRect(0, 0, 10, 10), "Fresh");
+		fresh.PropertyAnimation(1f, new Color32(255, 0, 0, 255), EaseType.linear);
 		Game.Run("wait 0.5");
 		Assert.InRange(view.PositionInPixels.x, 45, 55);
+		Assert.Equal(255, fresh.Color.a);
 
 		view.PropertyAnimation(0.5f, new IntRect(0, 200, 20, 40), EaseType.EaseOutQuad, () => secondDone = true);
 		view.PropertyAnimation(0.5f, new Color32(255, 0, 0, 128), EaseType.linear);
@@ -109,6 +118,12 @@ public class UniLibTests
 
 		Game.Run("drag 50 110 50 290", "wait 3");
 		Assert.Equal(100, Game.Frame("Row0 ")[1]);
+
+		EngineHost.SetPointer(50, 960 - 110, true);
+		EngineHost.Frame();
+		EngineHost.SetPointer(50, 960 - 290, true);
+		EngineHost.Frame();
+		Assert.InRange(Game.Frame("Row0 ")[1], 101, 199);
 	}
 
 	[Fact]
@@ -121,6 +136,10 @@ public class UniLibTests
 		Assert.Equal(8f / paddle.texture.width, paddle.clamp.width, 5);
 		Assert.NotEqual(Main.res.LoadTexture("retro").clamp, paddle.clamp);
 		Assert.Null(Main.res.LoadTexture("missing.png"));
+
+		var plain = new UIView(new IntRect(0, 0, 10, 10));
+		plain.SetMeshUV(new IntRect(0, 0, 5, 5));
+		Assert.Equal(new Vector2(1, 1), plain.GetGameObject().GetComponent<MeshFilter>().mesh.uv[1]);
 	}
 
 	public class FailingTest : nTestBase
@@ -130,6 +149,12 @@ public class UniLibTests
 		{
 			Debug("about to fail");
 			nAssert.AreEqual(1, 2);
+		}
+
+		[nTest]
+		public void Test_BoxedValuesAreEqual()
+		{
+			nAssert.AreEqual((object)1, (object)1);
 		}
 	}
 
@@ -164,6 +189,7 @@ public class UniLibTests
 	public void DatabaseCreatesReadsSavesAndLoadsAndRefusesAnEmptyPath()
 	{
 		var database = new Database();
+		PlayerPrefs.SetString("other", "kept");
 		database.CreateDatabase();
 		database.Create("player/name", "Ann");
 		database.Create("player/score", "12");
@@ -178,6 +204,17 @@ public class UniLibTests
 		Assert.Equal("12", loaded.Read("player/score"));
 		Assert.Equal(2, loaded.data.SelectSingleNode("document/player").ChildNodes.Count);
 		Assert.False(new Database().Load("db-none"));
+		Assert.Equal("kept", PlayerPrefs.GetString("other"));
+	}
+
+	[Fact]
+	public void ScreenMetricsConvertWithTheirOwnSizes()
+	{
+		new ScreenMetrics(new IntVector2(256, 256), new Vector2(256, 256));
+		var metrics = new ScreenMetrics(new IntVector2(640, 960), new Vector2(10, 15));
+		Assert.Equal(new Vector3(-5, 7.5f, 0), metrics.ToWorldPosition(new IntVector2(0, 0)));
+		Assert.Equal(7.5f, metrics.ToWorldHeight(480), 4);
+		Assert.Equal(480, metrics.ToScreenHeight(7.5f));
 	}
 
 	[Fact]
@@ -255,6 +292,10 @@ public class UniLibTests
 		Assert.Equal(2, optimizer.GetIndexOfLastVisibleElement());
 		Assert.Equal(0, optimizer.Update(0));
 		Assert.Equal(new[] { "visible 1..2 -", "hidden - 2..2", "visible 0..0 -" }, listener.calls);
+
+		var tall = new ViewOptimizer(new[] { 200 }, 60, null);
+		tall.Update(-70);
+		Assert.Equal(0, tall.GetIndexOfFirstVisibleElement());
 	}
 
 	[Fact]

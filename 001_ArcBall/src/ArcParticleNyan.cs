@@ -105,10 +105,13 @@ public class ArcParticleNyan : ArcParticle
     }
 
     /// <summary>
-    /// Parabolic drop: for x = 20 and coeff = 2, returns 400 / 20 = 20 pixels.
+    /// Parabolic drop: for x = 20 and coeff = 2, returns 400 / 20 = 20 pixels; no drop when
+    /// coeff is 0.
     /// </summary>
     public int function(float x, float coeff)
     {
+        if (coeff == 0.0f)
+            return 0;
         return (int)((x * x) / (coeff*10.0f));
     }
 
@@ -129,9 +132,8 @@ public class ArcParticleNyan : ArcParticle
         rainbowCurrentSize = Mathf.Max(0.0f, rainbowCurrentSize);
 
         float multiplyer = 1.0f;
-        // The comparison is against 1, not 0, so acceleration between 0 and 1 also flips the trail
-        // to the negative side.
-        if (paddleAccelerate < multiplyer)
+        // Negative acceleration flips the trail to the negative side.
+        if (paddleAccelerate < 0.0f)
         {
             multiplyer = -1.0f;
         }

@@ -119,6 +119,8 @@ public class Arcanoid
                 blocks[i].Destroy();
             }
         }
+        colliders.Clear();
+        blocks.Clear();
 	}
 
 	void Factory()

@@ -19,7 +19,8 @@ public class Connection : MonoBehaviour {
 	
 	#region MasterServer
 	void OnMasterServerEvent(MasterServerEvent msEvent) {
-		ConnectedToMasterServerEvent();
+		if (msEvent == MasterServerEvent.RegistrationSucceeded)
+			ConnectedToMasterServerEvent();
 		Debug.Log("OnMasterServerEvent(): " + msEvent.ToString());
 	}
 	#endregion

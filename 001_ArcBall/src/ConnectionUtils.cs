@@ -162,6 +162,7 @@ public class ConnectionUtils
                 useNat = true;
                 Testing = false;
                 break;
+            case ConnectionTesterStatus.NATpunchthroughAddressRestrictedCone:
             case ConnectionTesterStatus.NATpunchthroughFullCone:
                 TestResults = "NAT punchthrough capable. Can connect to all servers and receive connections from all clients. Enabling NAT punchthrough functionality.";
                 useNat = true;

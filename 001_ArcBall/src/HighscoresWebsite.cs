@@ -39,7 +39,7 @@ public class HighscoresWebsite
             yield return new WaitForEndOfFrame();
         }
         else if (www.text == string.Empty) {
-            Debug.Log("There was an error getting the high score: " + www.error);
+            Debug.Log("There was an error getting the high score: empty answer");
         }
         else {
             OnScoresRecievedEvent(ParseServerScoresOutput(www.text));

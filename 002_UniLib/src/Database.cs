@@ -18,9 +18,6 @@ public class Database
 	    XmlNode docNode = data.CreateXmlDeclaration ("1.0", "UTF-8", null);
         //Adding declaration node to main XML node
 	    data.AppendChild (docNode);
-        // Every stored preference is wiped, not only this document's key, so calling this drops
-        // all other saved values too.
-        PlayerPrefs.DeleteAll();
     }
 
     // Method for reading XML nodes and inside-values from XML database(file).

@@ -48,10 +48,10 @@ public class ViewOptimizer {
         var positionToStartVisible = 0;
         int indexVisibleFirst = -1;
         // The first visible element is the first whose start or end edge lies in [0,
-        // viewportSize]. Example: sizes 50,50,50, viewport 60, position -70: element 1 spans
-        // -20..30 and is first.
+        // viewportSize], or that covers the viewport's start. Example: sizes 50,50,50, viewport
+        // 60, position -70: element 1 spans -20..30 and is first.
         for (int i = 0; i < elementsSize.Length; i++) {
-            if (IsPointOnSegment(position + positionToStartVisible, 0, viewportSize) || IsPointOnSegment(position + positionToStartVisible + elementsSize[i], 0, viewportSize)) {
+            if (IsPointOnSegment(position + positionToStartVisible, 0, viewportSize) || IsPointOnSegment(position + positionToStartVisible + elementsSize[i], 0, viewportSize) || IsPointOnSegment(0, position + positionToStartVisible, position + positionToStartVisible + elementsSize[i])) {
                 indexVisibleFirst = i;
                 break;
             }

@@ -63,8 +63,7 @@ namespace UniLib
 							Debug.Log ("END GEST");
 							startedTouchDown = false;
 
-							// When no swipe direction is found, gesturedObjects is kept and the
-							// loop goes on to the other entries.
+							// Every release ends the gesture, with or without a swipe direction.
 							GestureDirections.Direction dir = GestureDirections.GetDirection(startPoint, stopPoint);
 							
 							if (dir == GestureDirections.Direction.Up) 
@@ -91,6 +90,8 @@ namespace UniLib
 								gesturedObjects.Clear();
 								return;
 							}
+							gesturedObjects.Clear();
+							return;
 						}
 					}
 				}

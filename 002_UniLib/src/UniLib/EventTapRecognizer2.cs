@@ -183,7 +183,7 @@ namespace UniLib{
 		    int i = 0;
 		    RaycastHit hit = new RaycastHit ();
 
-		    Vector3 nearPoint = Events.GetMousePosition2D();
+		    Vector3 nearPoint = point;
 		 
 		    var direction = new Vector3(nearPoint.x, nearPoint.y, 25) - new Vector3(nearPoint.x, nearPoint.y, -25);
 		    var origin = new Vector3(nearPoint.x, nearPoint.y, -25);

@@ -123,7 +123,7 @@ namespace UniLib{
 			int i = 0;
 			RaycastHit hit = new RaycastHit ();
 
-			Vector3 nearPoint = Events.GetMousePosition2D();
+			Vector3 nearPoint = point;
 			
 			// The ray runs from z = -25 toward +z with no length limit, so everything at that
 			// screen point is hit.

@@ -3,11 +3,11 @@ using UnityEngine;
 namespace UniLib
 {
 	/// <summary>
-	/// The order matters because the comparisons are ordinal. Error is the lowest and None is the
-	/// highest.
+	/// The order matters because the comparisons are ordinal. None is the lowest, so it logs
+	/// nothing, and Info is the highest.
 	/// </summary>
 	enum LogLevel{
-		Error, Warning, Info, None
+		None, Error, Warning, Info
 	}
 
 	public class Log

@@ -53,6 +53,7 @@ namespace UniLib
         public Object2D(string name = "New Object")
         {
             Instantiate();
+            Name = name;
             // Instantiate runs before this list exists, so overrides of it must not touch the
             // children.
             childrens = new List<Object2D>(); 
@@ -115,6 +116,8 @@ namespace UniLib
                 }
                 return;
             }
+            if (this.parent != null)
+                this.parent.childrens.Remove(this);
             this.parent = parent;
             this.parent.childrens.Add(this);
             // Places the child 0.02 below the parent's Z so it stacks at a fixed depth relative to
@@ -138,9 +141,9 @@ namespace UniLib
         public virtual void Destroy()
         {
             // Detaching first removes this object from its parent's list, so the parent no longer
-            // moves it.
+            // moves it. Each child detaches itself too, so the children are walked from the end.
             SetParent(null);
-            for (int i = 0; i < childrens.Count; i++)
+            for (int i = childrens.Count - 1; i >= 0; i--)
                 childrens[i].Destroy();
             childrens.Clear();
             GameObject.Destroy(obj);
@@ -203,7 +206,8 @@ namespace UniLib
             }
             else
             {
-                Graphics.SetMeshUV(obj, tex.clamp.width, tex.clamp.height, tex.clamp.x, tex.clamp.y);
+                // Without a texture wrapper the whole plain texture is shown.
+                Graphics.SetMeshUV(obj, 1, 1, 0, 0);
             }
         }
 

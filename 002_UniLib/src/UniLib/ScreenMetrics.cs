@@ -11,10 +11,9 @@ namespace UniLib
 		private IntVector2 screenInPixelSize;		
 
         /// <summary>
-        /// Static, so creating any metrics with equal pixel and world sizes turns identity mode on
-        /// for every instance, and nothing here sets it back to false.
+        /// Identity mode, for metrics created with equal pixel and world sizes.
         /// </summary>
-        internal static bool same = false;
+        internal bool same = false;
 
 		public ScreenMetrics(IntVector2 screenInPixelSize, Vector2 screenInWorldSize) {
             if (screenInPixelSize == new IntVector2(screenInWorldSize.x, screenInWorldSize.y))
@@ -54,7 +53,7 @@ namespace UniLib
         public IntVector2 ConvertScreenPosition(IntVector2 position)
         {
             if (same)
-                return position;
+                return new IntVector2(position.x, Screen.height - position.y);
             else
                 return new IntVector2(position.x, screenInPixelSize.y - position.y);
         }
@@ -105,9 +104,8 @@ namespace UniLib
 		private Vector2 WorldPixel
 		{
 			get {				
-                // The y scale is floored to an integer while x keeps its fraction. Example: world
-                // 1 over 256 pixels gives a y scale of 0.
-                return new Vector2(ScreenInWorldSize.x / screenInPixelSize.x, Mathf.FloorToInt(ScreenInWorldSize.y / screenInPixelSize.y + 0.01f));
+                // World units per pixel on each axis. Example: world 1 over 256 pixels gives 1/256.
+                return new Vector2(ScreenInWorldSize.x / screenInPixelSize.x, ScreenInWorldSize.y / screenInPixelSize.y);
 			}
 		}
 		    

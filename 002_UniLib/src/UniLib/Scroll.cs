@@ -103,7 +103,7 @@ namespace UniLib
 
 			if (touched) {
 				flag = false;
-                var position = relative + (pos - startPosition);
+                var position = this.position = relative + (pos - startPosition);
 
                 var stabilityPoint = GetStabilityPoint();
                 if (stabilityPoint != -1) {

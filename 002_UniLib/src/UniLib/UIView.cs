@@ -176,6 +176,9 @@ namespace UniLib
 
 		public void AddSubView(UIView view)
 		{
+			// A view that has a parent leaves it first, so only the new parent holds it.
+			if (view.parent != null)
+				view.parent.DetachView(view);
 			view.SetParent(this);
 			view.parent = this;
 			// A child added under a clipping view gets clipping for its whole subtree.
@@ -340,7 +343,7 @@ namespace UniLib
 				simpleVertexColorMaterial = new Material(Main.res.GetMaterial("UI-SimpleVertexColor"));
 
 			SharedMaterialComponent = simpleVertexColorMaterial;
-			ColorizeMesh(new Color32(0, 0, 0, 255));
+			ColorizeMesh(_Color = new Color32(0, 0, 0, 255));
 			Main.ui.Add(this);
 		}
 	}

@@ -23,8 +23,9 @@ namespace UniLib{
 
 		public void Stop(){
 			// Stop does not end the run at once; the next Update goes past duration, snaps to end
-			// and goes idle.
-			t = duration;
+			// and goes idle. An idle animation stays idle.
+			if (IsRunning())
+				t = duration;
 		}
 
 		public bool IsRunning(){

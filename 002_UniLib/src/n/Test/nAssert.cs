@@ -21,12 +21,12 @@ namespace n.Test
 		}
 
 		/// <summary>
-		/// For objects this compares references, so equal boxed values that are separate boxes
-		/// still fail.
+		/// For objects this compares with Equals, so equal boxed values that are separate boxes
+		/// pass.
 		/// </summary>
 		public static void AreEqual(object expected, object actual) 
 		{ 
-			if (actual != expected)
+			if (!object.Equals(actual, expected))
 			{								
 				throw new Exception("Invalid int condition. Expected: " + expected + ", but got: " + actual); 
 			}

@@ -23,7 +23,7 @@ namespace n.Test.Writers
 			
 			Log("\nTest results:\n============\n");
 			
-			Log("Raw test results:\n----------------");
+			Log("Raw test results:\n----------------\n");
 			// This section prints the debug log and error block for failed tests only. The summary
 			// section below lists the same failures without them.
 			foreach(nTestResultSet item in suite.Results) {
@@ -67,23 +67,23 @@ namespace n.Test.Writers
 		void PrintMethodInfo(nTestResultSet parent, nTestResult item, bool withDebugAndErrors = false) {			
 			string pass = item.Success ? "    " : "fail";
 			
-			Log("-- {0} - {1}::{2}", pass, parent.Name, item.Name);
+			Log("-- {0} - {1}::{2}\n", pass, parent.Name, item.Name);
 			
 			if (withDebugAndErrors) {
 				// The debug block appears only when the test wrote something through
 				// nTestBase.Debug.
 				if (item.Log.Length > 0) {
-					Log("------------------ DEBUG BLOCK -----------------");
+					Log("------------------ DEBUG BLOCK -----------------\n");
 					// Passing the text as an argument keeps braces inside it from being read as
 					// format items.
 					Log("{0}", item.Log.ToString());
-					Log("------------------------------------------------");
+					Log("------------------------------------------------\n");
 				}
 				
 				if (item.Success == false) {
-					Log("------------------ (UNIQUE_ERROR_MSG) ERROR BLOCK -----------------");
-					Log("{0}", item.Error.ToString());
-					Log("------------------------------------------------");
+					Log("------------------ (UNIQUE_ERROR_MSG) ERROR BLOCK -----------------\n");
+					Log("{0}\n", item.Error.ToString());
+					Log("------------------------------------------------\n");
 				}
 			}
 		}
