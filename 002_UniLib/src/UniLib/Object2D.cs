@@ -116,8 +116,7 @@ namespace UniLib
                 }
                 return;
             }
-            if (this.parent != null)
-                this.parent.childrens.Remove(this);
+            SetParent(null);
             this.parent = parent;
             this.parent.childrens.Add(this);
             // Places the child 0.02 below the parent's Z so it stacks at a fixed depth relative to
