@@ -108,7 +108,7 @@ public class ArcParticleNyan : ArcParticle
     /// Parabolic drop: for x = 20 and coeff = 2, returns 400 / 20 = 20 pixels; no drop when
     /// coeff is 0.
     /// </summary>
-    public int function(float x, float coeff)
+    public int ParabolicDrop(float x, float coeff)
     {
         if (coeff == 0.0f)
             return 0;
@@ -218,7 +218,7 @@ public class ArcParticleNyan : ArcParticle
             float time_to_calc = particle.time * particle.speed;
             // x moves linearly with time times speed, y follows the parabola offset by the
             // particle's row.
-            particle.LocalPositionInPixels = new IntVector2(-(int)(time_to_calc + particle.positionX), (int)(function(time_to_calc, particle.speed) + particle.positionY * Layout.normalMultiplier));
+            particle.LocalPositionInPixels = new IntVector2(-(int)(time_to_calc + particle.positionX), (int)(ParabolicDrop(time_to_calc, particle.speed) + particle.positionY * Layout.normalMultiplier));
         }
     }
 }

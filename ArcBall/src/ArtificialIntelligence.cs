@@ -50,24 +50,24 @@ public class ArtificialIntelligence
 
     float Easy(float paddlePosition, float ballPosition)
     {
-        return Foo(7.0f, 3.5f, paddlePosition, ballPosition);
+        return FollowBall(7.0f, 3.5f, paddlePosition, ballPosition);
     }
 
     float Medium(float paddlePosition, float ballPosition)
     {
-        return Foo(9.0f, 6.0f, paddlePosition, ballPosition);
+        return FollowBall(9.0f, 6.0f, paddlePosition, ballPosition);
     }
 
     float Hard(float paddlePosition, float ballPosition)
     {
-        return Foo(16.0f, 12.0f, paddlePosition, ballPosition);
+        return FollowBall(16.0f, 12.0f, paddlePosition, ballPosition);
     }
 
     /// <summary>
     /// Chases the ball while it moves up, drifts back to 0 while it moves down, and holds still
     /// inside the 0.05 band.
     /// </summary>
-    float Foo(float cpuSpeed, float cpuReturnSpeed, float paddlePosition, float ballPosition)
+    float FollowBall(float cpuSpeed, float cpuReturnSpeed, float paddlePosition, float ballPosition)
     {
         float cpuPosition = paddlePosition;
 

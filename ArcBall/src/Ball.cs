@@ -181,7 +181,7 @@ public class Ball : MonoBehaviour
             if (collision.gameObject.GetComponent<Rigidbody>() != null || collision.gameObject.name.Contains("Wall"))
             {
                 GetComponent<AudioSource>().Play();
-                Fuzzy2(additionalForce);
+                ReaimAfterBounce(additionalForce);
             }
         }        
     }
@@ -189,7 +189,7 @@ public class Ball : MonoBehaviour
     /// <summary>
     /// Re-aims the velocity after a bounce at the pre-bounce speed, adding the paddle-offset spin.
     /// </summary>
-    void Fuzzy2(Vector3 additionalForce = new Vector3())
+    void ReaimAfterBounce(Vector3 additionalForce = new Vector3())
     {
         Vector3 v = GetComponent<Rigidbody>().velocity;
         v.Normalize();

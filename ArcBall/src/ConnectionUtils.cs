@@ -65,7 +65,7 @@ public class ConnectionUtils
         }
     }
 
-    public static string StringFromNetworkNetworkDisconnection(NetworkDisconnection info) {
+    public static string StringFromNetworkDisconnection(NetworkDisconnection info) {
         switch (info)
         {
             case NetworkDisconnection.LostConnection:

@@ -284,9 +284,9 @@ public class GameplayController : AppDelegate {
 	/// </summary>
 	[RPC] void Inst() {
 		if (Network.isServer) {
-			GameObject letPaddle = Network.Instantiate(networkPlayerLower, new Vector3(0, -8, -1), transform.rotation, 0) as GameObject;
-			letPaddle.GetComponent<BoxCollider>().enabled = true;
-			letPaddle.GetComponent<Dragging>().enabled = true;
+			GameObject lowPaddle = Network.Instantiate(networkPlayerLower, new Vector3(0, -8, -1), transform.rotation, 0) as GameObject;
+			lowPaddle.GetComponent<BoxCollider>().enabled = true;
+			lowPaddle.GetComponent<Dragging>().enabled = true;
 		}
 		else {
 			GameObject upPaddle = Network.Instantiate(networkPlayerUpper, new Vector3(0, 8.45f, -1), Quaternion.Euler(new Vector3(0, 0, 180)), 0) as GameObject;

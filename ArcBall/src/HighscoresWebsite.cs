@@ -49,13 +49,11 @@ public class HighscoresWebsite
 
     private IEnumerator PostScoreCoroutine(string name, int score) {
         
-        string _name = name;
-        int _score = score;
-        string hash = Md5Sum(_name + _score + secretKey).ToLower();
+        string hash = Md5Sum(name + score + secretKey).ToLower();
 
         WWWForm form = new WWWForm();
-        form.AddField("name", _name);
-        form.AddField("score", _score);
+        form.AddField("name", name);
+        form.AddField("score", score);
         form.AddField("hash", hash);
         form.AddField("device_id", PlayerPrefs.GetString("deviceID", "NULL"));
         form.AddField("date", DateTime.Now.ToString("yyyy-MM-dd"));
@@ -77,15 +75,15 @@ public class HighscoresWebsite
     }
 
 
-    private List<HighscoreOnlineItem> ParseServerScoresOutput(string www) {
+    private List<HighscoreOnlineItem> ParseServerScoresOutput(string text) {
 
-        Debug.Log("www: " + www);
+        Debug.Log("www: " + text);
         List<HighscoreOnlineItem> list = new List<HighscoreOnlineItem>();
-        var withoutTilda = www.Split('\n');
+        var lines = text.Split('\n');
 
-        for (int i = 0; i < withoutTilda.Length - 1; i++) {
-            Debug.Log("Tupla:" + withoutTilda[i]);
-           var tuple = withoutTilda[i].Split(';');
+        for (int i = 0; i < lines.Length - 1; i++) {
+            Debug.Log("Tupla:" + lines[i]);
+           var tuple = lines[i].Split(';');
            HighscoreOnlineItem item = new HighscoreOnlineItem(tuple[0], UInt32.Parse(tuple[1]));
             item.date = tuple[2];
             item.deviceID = tuple[3];

@@ -32,7 +32,7 @@ public class Layout
 
 	public static string gpxExtension = string.Empty;
 
-	private static void Ultra(IntVector2 screenSize) {
+	private static void ScaleToScreen(IntVector2 screenSize) {
 
 		IntVector2 fromSize = new IntVector2(640, 960);
 		IntVector2 toSize = new IntVector2(440, 760);
@@ -55,7 +55,7 @@ public class Layout
 	public static void Init() {
 		Application.targetFrameRate = 60;
 		if (!inited) {
-			Ultra(new IntVector2(Screen.width, Screen.height));
+			ScaleToScreen(new IntVector2(Screen.width, Screen.height));
 			
 			inited = true;
 			Debug.Log("Screen.dpi: " + Screen.dpi + ", with multiplier: " + normalMultiplier);

@@ -22,7 +22,7 @@ public class MenuOpponentsNetworkView
 
 	public void SetActiveRecursively(bool value)
 	{
-		DeactiveRendererAndCollider(view, value);
+		SetRendererAndColliderEnabled(view, value);
 	}
 
 	/// <summary>
@@ -61,7 +61,7 @@ public class MenuOpponentsNetworkView
 
 	//The renderer has to be deactivated so we don't see an object on the screen
 	//collider has to be deactivated so there is no problem between ray hitting and finding better target
-	void DeactiveRendererAndCollider(GameObject gameObject, bool value)
+	void SetRendererAndColliderEnabled(GameObject gameObject, bool value)
 	{
 		if(gameObject.GetComponent<Renderer>())
 		{
@@ -75,7 +75,7 @@ public class MenuOpponentsNetworkView
 		// Recurses through every descendant, so the whole subtree gets the same enabled state.
 		foreach (Transform child in gameObject.transform) 
 		{
-			DeactiveRendererAndCollider(child.gameObject, value);
+			SetRendererAndColliderEnabled(child.gameObject, value);
 		}
 	}
 

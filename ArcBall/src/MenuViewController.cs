@@ -234,10 +234,9 @@ public class MenuViewController : UIViewController
 
 		view.AddSubView(buttonPlayMusic);
 		buttonPlayMusic.AddTarget(() => {
-			string tag_musicValue;
 			// A missing preference counts as "on", so music is enabled on first launch.
-			tag_musicValue = PlayerPrefs.GetString(_g.pref_music, "on");
-			if(tag_musicValue.Equals("off")) {	
+			string music = PlayerPrefs.GetString(_g.pref_music, "on");
+			if(music.Equals("off")) {	
 				PlayerPrefs.SetString(_g.pref_music, "on");
 			}
 			else {
@@ -246,8 +245,8 @@ public class MenuViewController : UIViewController
 			PlayerPrefs.Save();
 
 			// Reads the value back after saving so the volume follows the stored preference.
-			tag_musicValue = PlayerPrefs.GetString(_g.pref_music, "on");
-			if(tag_musicValue.Equals("off")) {	
+			music = PlayerPrefs.GetString(_g.pref_music, "on");
+			if(music.Equals("off")) {	
 				AudioListener.volume = 0f; //( 0 for off and 1 for on)
 			}
 			else {

@@ -89,7 +89,7 @@ public class ArchAA {
 		}
 	}
 
-	static int[] POWERES_OF_TEN = { 1, 10, 100, 1000, 10000, 100000, 1000000, 10000000, 100000000, 1000000000 };
+	static int[] POWERS_OF_TEN = { 1, 10, 100, 1000, 10000, 100000, 1000000, 10000000, 100000000, 1000000000 };
 
 	void PutPixel(int x, int y, int alpha = 255) {
 		pixels[x + y * size].a = (byte)alpha;
@@ -100,7 +100,7 @@ public class ArchAA {
 	/// 0..I. Any radius needs r*r below this size, or the lookup overflows.
 	/// </summary>
 	void InitD() {
-		int D_size = POWERES_OF_TEN[A * 2];
+		int D_size = POWERS_OF_TEN[A * 2];
 		D = new int[D_size];
 		for (int x = 0; x < D_size; ++x) {
 			int dx = (int)(I * Mathf.Sqrt(x)) % I;

@@ -22,14 +22,14 @@ public class Range {
         var start = Mathf.Max(A.A, B.A);
         var end = Mathf.Min(A.B, B.B);
         if (end >= start) {
-            var dockZonelem = Mathf.Min(A.A, start);
-            var docKZoneElemLast = Mathf.Max(A.A, start);
-            if (dockZonelem != docKZoneElemLast) {
-                if (docKZoneElemLast > dockZonelem)
-                    docKZoneElemLast--;
-                else if (dockZonelem > docKZoneElemLast)
-                    dockZonelem--;
-                range[0] = new Range(dockZonelem, docKZoneElemLast);
+            var dockZoneElemFirst = Mathf.Min(A.A, start);
+            var dockZoneElemLast = Mathf.Max(A.A, start);
+            if (dockZoneElemFirst != dockZoneElemLast) {
+                if (dockZoneElemLast > dockZoneElemFirst)
+                    dockZoneElemLast--;
+                else if (dockZoneElemFirst > dockZoneElemLast)
+                    dockZoneElemFirst--;
+                range[0] = new Range(dockZoneElemFirst, dockZoneElemLast);
             }
 
             var limitZoneElemFirst = Mathf.Min(A.B, end);

@@ -73,25 +73,25 @@ public class ViewOptimizer {
                 indexVisibleLast = elementsSize.Length - 1;
         }
 
-        Range rangePrefVisibility = null;
+        Range rangePrevVisibility = null;
         Range rangeCurVisibility = null;
         if (this.indexVisibleFirst != -1)
-            rangePrefVisibility = new Range(this.indexVisibleFirst, this.indexVisibleLast);
+            rangePrevVisibility = new Range(this.indexVisibleFirst, this.indexVisibleLast);
         if (indexVisibleFirst != -1)
             rangeCurVisibility = new Range(indexVisibleFirst, indexVisibleLast);
 
         // Hidden indices are reported before visible ones, so a listener can recycle cells before
         // it needs new ones.
-        if (rangePrefVisibility != null && viewOptimizer != null) {
+        if (rangePrevVisibility != null && viewOptimizer != null) {
             if (rangeCurVisibility != null)
-                viewOptimizer.HiddenIndices(rangePrefVisibility - rangeCurVisibility);
+                viewOptimizer.HiddenIndices(rangePrevVisibility - rangeCurVisibility);
             else
-                viewOptimizer.HiddenIndices(new Range[] { rangePrefVisibility, null });
+                viewOptimizer.HiddenIndices(new Range[] { rangePrevVisibility, null });
         }
 
         if (rangeCurVisibility != null && viewOptimizer != null) {
-            if (rangePrefVisibility != null)
-                viewOptimizer.VisibleIndices(rangeCurVisibility - rangePrefVisibility);
+            if (rangePrevVisibility != null)
+                viewOptimizer.VisibleIndices(rangeCurVisibility - rangePrevVisibility);
             else
                 viewOptimizer.VisibleIndices(new Range[] { rangeCurVisibility, null });
         }

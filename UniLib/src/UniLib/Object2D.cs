@@ -28,7 +28,7 @@ namespace UniLib
         private static Material         uiTransparentMaterial = null;
 
 
-        private class GGG : MonoBehaviour
+        private class VisibilityEvents : MonoBehaviour
         {
             public System.Action OnBecameVisibleEvent;
             public System.Action OnBecameInvisibleEvent;

@@ -15,7 +15,7 @@ namespace UniLib
 
         public int maxSamplesCount = 5;
         public int resilienceAgainstCoef = 3;
-        private bool flag = false;
+        private bool fPositionSeeded = false;
         private float fPosition = 0.0f;
 
         public float flingStartSpeecDumper = 100;
@@ -102,7 +102,7 @@ namespace UniLib
                 samples.RemoveAt(0);
 
 			if (touched) {
-				flag = false;
+				fPositionSeeded = false;
                 var position = this.position = relative + (pos - startPosition);
 
                 var stabilityPoint = GetStabilityPoint();
@@ -126,9 +126,9 @@ namespace UniLib
                 if (point != -1) {
                     // The float position is seeded once per release so the spring integrates
                     // smoothly between integer frames.
-                    if (!flag) {
+                    if (!fPositionSeeded) {
 						fPosition = GetPosition();
-						flag = true;
+						fPositionSeeded = true;
                     }
 
                     // Spring toward the bound plus damping; once the force drops inside ±0.0015 it
@@ -144,7 +144,7 @@ namespace UniLib
 
 					if (F < 0.0015f && F > -0.0015f) 
 					{
-						flag = false;
+						fPositionSeeded = false;
 						F = 0;
 						position = point;
 						point = -1;
@@ -153,7 +153,7 @@ namespace UniLib
 					
 				}
 				else {
-                    flag = false;
+                    fPositionSeeded = false;
 					// The fling stops once the force turns against its starting direction.
 					if (initialF > 0 && F < 0)
                     {

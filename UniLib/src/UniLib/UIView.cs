@@ -301,7 +301,7 @@ namespace UniLib
 		{
 		}
 
-		private void CLIPP( bool clips )
+		private void UpdateClipped( bool clips )
 		{
 			// The first call only records the state and fires nothing. Later calls fire a callback
 			// only when the state flips.
