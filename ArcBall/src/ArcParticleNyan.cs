@@ -46,31 +46,31 @@ public class ArcParticleNyan : ArcParticle
     {
         if (y == 0)
         {
-            return new Color32((byte)255, (byte)0, (byte)0, (byte)255);
+            return new Color32(255, 0, 0, 255);
         }
         else if (y == 1)
         {
-            return new Color32((byte)255, (byte)155, (byte)0, (byte)255);
+            return new Color32(255, 155, 0, 255);
         }
         else if (y == 2)
         {
-            return new Color32((byte)255, (byte)255, (byte)0, (byte)255);
+            return new Color32(255, 255, 0, 255);
         }
         else if (y == 3)
         {
-            return new Color32((byte)55, (byte)253, (byte)255, (byte)255);
+            return new Color32(55, 253, 255, 255);
         }
         else if (y == 4)
         {
-            return new Color32((byte)0, (byte)155, (byte)255, (byte)255);
+            return new Color32(0, 155, 255, 255);
         }
         else if (y == 5)
         {
-            return new Color32((byte)110, (byte)50, (byte)255, (byte)255);
+            return new Color32(110, 50, 255, 255);
         }
 
         Debug.LogError("Unrecognized height: " + y);
-        return new Color32((byte)0, (byte)0, (byte)0, (byte)0);
+        return new Color32(0, 0, 0, 0);
     }
 
     private List<NyanParticle> active = new List<NyanParticle>();
@@ -176,7 +176,7 @@ public class ArcParticleNyan : ArcParticle
             }
             else
             {
-                particle.color_set = new Color32((byte)255, (byte)255, (byte)255, (byte)128);
+                particle.color_set = new Color32(255, 255, 255, 128);
                 particle.Color = particle.color_set;
             }
 

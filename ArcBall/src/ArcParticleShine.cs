@@ -17,7 +17,7 @@ public class ArcParticleShine : ArcParticle
         for(int i = 0; i<rect.width; i++)
         {
             UIView particle = new UIView(new IntRect(0, 0, (int)(1f * Layout.normalMultiplier), (int)(1f * Layout.normalMultiplier)));
-            particle.Color = new Color32((byte)255, (byte)255, (byte)255, (byte)0);
+            particle.Color = new Color32(255, 255, 255, 0);
             this.AddSubView(particle);
             free.Add(particle);
         }
@@ -41,9 +41,9 @@ public class ArcParticleShine : ArcParticle
             particle.LocalPositionInPixels = new IntVector2(UnityEngine.Random.Range(rect.x, rect.x + rect.width) - (int)(1f * Layout.normalMultiplier), UnityEngine.Random.Range(rect.y, rect.y + rect.height) - (int)(1f * Layout.normalMultiplier));
             // 0.3 s fade in plus 0.3 s fade out; the particle only rejoins the pool from the final
             // callback.
-            particle.PropertyAnimation(0.3f, new Color32((byte)255, (byte)255, (byte)255, (byte)255), EaseType.linear, delegate()
+            particle.PropertyAnimation(0.3f, new Color32(255, 255, 255, 255), EaseType.linear, delegate()
                 {
-                    particle.PropertyAnimation(0.3f, new Color32((byte)255, (byte)255, (byte)255, (byte)0), EaseType.linear, delegate()
+                    particle.PropertyAnimation(0.3f, new Color32(255, 255, 255, 0), EaseType.linear, delegate()
                     {
                         free.Add(particle);
                     });

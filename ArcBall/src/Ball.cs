@@ -172,8 +172,7 @@ public class Ball : MonoBehaviour
                     {
                         // Horizontal offset from paddle centre; off-centre hits send the ball more
                         // sideways.
-                        float temp = (contact.thisCollider.transform.position.x) - (contact.otherCollider.transform.position.x);
-                        additionalForce = new Vector3(temp, 0.0f, 0.0f);
+                        additionalForce = new Vector3(contact.thisCollider.transform.position.x - contact.otherCollider.transform.position.x, 0.0f, 0.0f);
                     }
                 }
             }

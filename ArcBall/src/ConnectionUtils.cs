@@ -26,8 +26,7 @@ public class ConnectionUtils
     }
 
     public static void CheckNatCapability() {
-        ConnectionTesterStatus ConTestResult = ConnectionTesterStatus.Undetermined;
-        ConTestResult = Network.TestConnection();
+        ConnectionTesterStatus ConTestResult = Network.TestConnection();
 
         Debug.Log("CheckNatCapability():");
         switch (ConTestResult) {

@@ -226,8 +226,8 @@ public class GameplayController : AppDelegate {
 		// edge.
 		wallLeft.transform.position = new Vector3(wallLeftX -  wallLeft.transform.lossyScale.x / 2f, 0, upperPaddle.transform.position.z);
 		wallRight.transform.position = new Vector3(wallRightX + wallLeft.transform.lossyScale.x / 2f, 0, upperPaddle.transform.position.z);
-		lowerPaddle.GetComponent<Paddle>().OnCurve+=new System.Action(OnCurveHandler);
-		upperPaddle.GetComponent<Paddle>().OnCurve+=new System.Action(OnCurveHandler);
+		lowerPaddle.GetComponent<Paddle>().OnCurve+=OnCurveHandler;
+		upperPaddle.GetComponent<Paddle>().OnCurve+=OnCurveHandler;
 		
 		if(_g.test) {
 			_g.choosedGameMode = GameMode.SinglePlayer;
@@ -241,19 +241,15 @@ public class GameplayController : AppDelegate {
 			
 			// Paddle limits are the walls moved inward by half a paddle width, so the paddle stays
 			// inside them.
-			SinglePlayerController singlePlayerController = new SinglePlayerController((SinglePlayerView)gameplayView, this, wallLeftX + sizePaddle.x / 2, wallRightX - sizePaddle.x / 2);
-			idelegate = singlePlayerController;
+			idelegate = new SinglePlayerController((SinglePlayerView)gameplayView, this, wallLeftX + sizePaddle.x / 2, wallRightX - sizePaddle.x / 2);
 			
 			// Single player disables dragging on "TapDetection1"; Find returns null if that object
-			// is missing, and the next line then throws.
-			GameObject go = GameObject.Find("TapDetection1");
-			Dragging dragging = go.GetComponent<Dragging>();
-			dragging.enabled = false;
+			// is missing, and this line then throws.
+			GameObject.Find("TapDetection1").GetComponent<Dragging>().enabled = false;
 		}
 		else if(_g.choosedGameMode == GameMode.ShareTheScreen) {
 			gameplayView = new ShareScreenView();
-			ShareScreenController shareScreenController = new ShareScreenController((ShareScreenView)gameplayView, this, upperPaddle, wallLeft, wallRight, tapDetection);
-			idelegate = shareScreenController;
+			idelegate = new ShareScreenController((ShareScreenView)gameplayView, this, upperPaddle, wallLeft, wallRight, tapDetection);
 		}
 		else if(_g.choosedGameMode == GameMode.MultiplayerViaInternet) {
 			// Network mode hides the local paddles and spawns networked ones instead, on the plain

@@ -55,7 +55,7 @@ public class HighscoresWebsite
         form.AddField("name", name);
         form.AddField("score", score);
         form.AddField("hash", hash);
-        form.AddField("device_id", PlayerPrefs.GetString("deviceID", "NULL"));
+        form.AddField("device_id", PlayerPrefs.GetString(_g.pref_deviceID, "NULL"));
         form.AddField("date", DateTime.Now.ToString("yyyy-MM-dd"));
 
         WWW www = new WWW(postHighscoreUrl, form);

@@ -36,7 +36,7 @@ public class Layout
 
 		IntVector2 fromSize = new IntVector2(640, 960);
 		IntVector2 toSize = new IntVector2(440, 760);
-		float multiplierW = (float)screenSize.x / (float)fromSize.x;
+		float multiplierW = (float)screenSize.x / fromSize.x;
 
 		normalMultiplier = multiplierW * 4;
 

@@ -18,7 +18,7 @@ public class Load : MonoBehaviour {
 
         if (!firstRun) {
             firstRun = true;
-            yield return StartCoroutine(StartLoadingLevelAsync("menu"));
+            yield return StartCoroutine(StartLoadingLevelAsync(_g.sceneNameMainMenu));
         }
         else {
             yield return StartCoroutine(StartLoadingLevelAsync(levelToLoad_));
@@ -50,7 +50,7 @@ public class Load : MonoBehaviour {
 
         while (!asyncOperation.isDone) {
             if (loader != null) {
-                loader.transform.position = new Vector3(Mathf.Lerp(-5.4f, 0f, asyncOperation.progress), 1.45f, -1);
+                loader.transform.position = new Vector3(Mathf.Lerp(-5.4f, 0f, asyncOperation.progress), loaderPositionY, -1);
             }
             if (GOloadingPercentProgressText != null) {
                 loadingPercentProgressText.text = (int)(asyncOperation.progress * 100) + " %";

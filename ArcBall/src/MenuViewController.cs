@@ -35,7 +35,7 @@ public class MenuViewController : UIViewController
 		this.behaviour = behaviour;
 
 		// A fully transparent root lets the scrolling background show through.
-		view.Color = new Color32 ((byte)0, (byte)0, (byte)0, (byte)0);
+		view.Color = new Color32 (0, 0, 0, 0);
 
 		SetupBkg();
 		// SetupLogo must run before SetupButtons, since the "NO ADS" button is positioned from
@@ -108,7 +108,7 @@ public class MenuViewController : UIViewController
 	{
 		informationMenu = new UIView (new IntRect(0, UnityEngine.Screen.height, 
 		                                          UnityEngine.Screen.width, UnityEngine.Screen.height), "View");
-		informationMenu.Color = new Color32 ((byte)0, (byte)0, (byte)0, (byte)0);
+		informationMenu.Color = new Color32 (0, 0, 0, 0);
 
 		var button = new UIButton(new IntRect(0, 0, (int)(105f*Layout.normalMultiplier), (int)(96f*Layout.normalMultiplier)), "Button");
 		button.AddTarget(() => {
@@ -130,7 +130,7 @@ public class MenuViewController : UIViewController
 	{
 		gameModeParentView = new UIView (new IntRect(UnityEngine.Screen.width, 0, UnityEngine.Screen.width, UnityEngine.Screen.height),
 		                                 "View");
-		gameModeParentView.Color = new Color32 ((byte)0, (byte)0, (byte)0, (byte)0);
+		gameModeParentView.Color = new Color32 (0, 0, 0, 0);
 
 		var share = new UIArcButton(new IntRect(1, 1,             
 		                                        Layout.largeElementWidth, Layout.elementSize), "ButtonWide");

@@ -60,9 +60,8 @@ public class ShareScreenController : IGameplayControllerDelegate
 	{
 		PointsToEnd_PaddleUp++;
 
-		// The literal 3 equals maxPoints; ==, not >=, means a count past 3 would never end the
-		// game.
-		if(PointsToEnd_PaddleUp == 3  ) {
+		// ==, not >=, means a count past maxPoints would never end the game.
+		if(PointsToEnd_PaddleUp == maxPoints) {
 			gameplayController.OnEndGameEvent(EndGameType.UpperPaddleWon);
 		}
 		else {
@@ -74,7 +73,7 @@ public class ShareScreenController : IGameplayControllerDelegate
 	{
 		PointsToEnd_PaddleDown++;
 		
-		if(PointsToEnd_PaddleDown == 3) {
+		if(PointsToEnd_PaddleDown == maxPoints) {
 			gameplayController.OnEndGameEvent (EndGameType.LowerPaddleWon);
 		}
 		else {

@@ -56,8 +56,7 @@ public class SinglePlayerController : IGameplayControllerDelegate
 		
 		// 300 points times 1, 2 or 3 by difficulty; e.g. Hard gives 900. An unrecognised level
 		// gives 0.
-		int pointsForRoundWinScale = pointsForRoundWin * CPUAIPointScale ();
-		AddPoints (pointsForRoundWinScale);
+		AddPoints (pointsForRoundWin * CPUAIPointScale ());
 		
 		if(PointsToEnd_Player == maxPoints) {
 			OnPlayerWin ();

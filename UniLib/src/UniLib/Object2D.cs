@@ -75,13 +75,11 @@ namespace UniLib
             
             obj = new GameObject();
             renderer = obj.AddComponent<MeshRenderer>();
-            var meshFilter = obj.AddComponent<MeshFilter>();
+            meshFilter = obj.AddComponent<MeshFilter>();
             meshFilter.sharedMesh = quad;
             renderer.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
             renderer.receiveShadows = false;
             renderer.useLightProbes = false;
-
-            this.meshFilter = obj.GetComponent<MeshFilter>();
         }
         protected virtual ScreenMetrics GetScreenMetrics() { return Graphics.screenMetrics; }
 
@@ -197,10 +195,10 @@ namespace UniLib
                 // Converts the pixel rect to normalized UVs. Example: x = 32 on a 128-wide texture
                 // gives 0.25, which is then offset by the clamp origin.
                 Rect r = new Rect(
-                    (float)rect.x / (float)tex.texture.width,
-                    (float)rect.y / (float)tex.texture.height,
-                    (float)rect.width / (float)tex.texture.width,
-                    (float)rect.height / (float)tex.texture.height);
+                    (float)rect.x / tex.texture.width,
+                    (float)rect.y / tex.texture.height,
+                    (float)rect.width / tex.texture.width,
+                    (float)rect.height / tex.texture.height);
                 Graphics.SetMeshUV(obj, r.width, r.height, tex.clamp.x + r.x, tex.clamp.y + r.y);
             }
             else

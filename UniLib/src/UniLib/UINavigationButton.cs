@@ -36,7 +36,7 @@ public class UINavigationButton : UIButton {
 		base.OnTouchUp( position );
 		// Fades the label back to its normal blue over half a second. The animation is kept so the
 		// next touch can stop it.
-		ad = ((UIView)label).PropertyAnimation( 0.5f , 
+		ad = label.PropertyAnimation( 0.5f , 
 			new Color32(0,125,250, 255),
 			EaseType.Linear,
 			null
@@ -46,7 +46,7 @@ public class UINavigationButton : UIButton {
 	public override void OnLeft()
 	{
 		base.OnLeft();
-		ad = ((UIView)label).PropertyAnimation( 0.5f , 
+		ad = label.PropertyAnimation( 0.5f , 
 			new Color32(0,125,250, 255),
 			EaseType.Linear,
 			null

@@ -325,7 +325,7 @@ namespace UniLib
 		private void OnBecomeUnclipped()
 		{
 			Debug.Log("Unclipped: "+ PositionInWorld.y);
-			Color = new Color32( 0 , 255 , (byte) Random.Range( 0 , 40 ) , (byte)255 );
+			Color = new Color32( 0 , 255 , (byte) Random.Range( 0 , 40 ) , 255 );
 			Blend.BlendWithSolidColor( Texture , new Color32( 0,255,0,255 ) );
 		}
 
